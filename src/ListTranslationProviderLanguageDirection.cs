@@ -566,7 +566,7 @@ namespace Aloe
                 oSer.MaxJsonLength = Int32.MaxValue;
                 string data = oSer.Serialize(tmp);
 
-                HttpWebRequest request = WebRequest.Create("https://tm-service.example/code-framework/src/main/aloe/studiotm/addtmtu/") as HttpWebRequest;
+                HttpWebRequest request = WebRequest.Create(Constants.TmServiceUrl + "addtmtu/") as HttpWebRequest;
 
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Method = "POST";
@@ -591,7 +591,7 @@ namespace Aloe
                     }
                 }
 
-                if (returnString == "ok")
+                if (returnString != "ok")
                 {
                     MessageBox.Show("Unable to update Studio TM. Please report this issue to the support team.");
                 }
