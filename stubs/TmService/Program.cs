@@ -74,22 +74,17 @@ namespace TmService
             List<string[]> tm;
             Tms.TryGetValue(query["Tmname"] ?? "", out tm);
             string text = query["Source"];
-            List<string[]> rows = new List<string[]>();
+            bool concordance = query["Concordance"] == "True";
+            List<string[]> rows = (tm ?? new List<string[]>())
+                .Select(unit => new { Unit = unit, Score = Score(text, unit[0]) })
+                .Where(hit => concordance
+                    ? Contains(hit.Unit[0], text) || query["SearchIn"] == "BOTH" && Contains(hit.Unit[1], text)
+                    : hit.Score == 100 || query["Includefuzzy"] == "True" && hit.Score >= FuzzyThreshold)
+                .OrderByDescending(hit => hit.Score)
+                .Select(hit => new[] { hit.Unit[0], hit.Unit[1], hit.Score.ToString(), "False" })
+                .ToList();
 
-            foreach (string[] unit in tm ?? rows)
-            {
-                int score = Score(text, unit[0]);
-                bool found;
-                if (query["Concordance"] == "True")
-                    found = Contains(unit[0], text) || query["SearchIn"] == "BOTH" && Contains(unit[1], text);
-                else
-                    found = score == 100 || query["Includefuzzy"] == "True" && score >= FuzzyThreshold;
-                if (found)
-                    rows.Add(new[] { unit[0], unit[1], score.ToString(), "False" });
-            }
-
-            rows = rows.OrderByDescending(r => int.Parse(r[2])).ToList();
-            if (query["Concordance"] != "True" && query["MTNewContent"] == "True" && !rows.Any(r => r[2] == "100"))
+            if (!concordance && query["MTNewContent"] == "True" && !rows.Any(r => r[2] == "100"))
                 rows.Add(new[] { text, "[" + query["TargetLanguage"] + "] " + text, "0", "True" });
             return rows;
         }
