@@ -170,6 +170,7 @@ namespace Aloe.Tests
         public void SavedUnitsReachTheService()
         {
             var direction = Direction();
+            // The service answers "ok": a failure message box here would throw without a display.
             direction.UpdateTranslationUnit(Unit(Seg("red"), "rot"));
             direction.UpdateTranslationUnit(Unit(Seg("red"), "rote"));
             ImportResult[] saved = direction.AddOrUpdateTranslationUnitsMasked(
