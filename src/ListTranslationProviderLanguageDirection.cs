@@ -403,7 +403,7 @@ namespace Aloe
         {
             List<Token> segmentTokens = new List<Token>();
 
-            int vartmp = 0;
+            int tokenIndex = 0;
             
             foreach (SegmentElement segmentElement in segment.Elements)
             {
@@ -419,9 +419,9 @@ namespace Aloe
                     // Each non-empty Text element becomes one token, whose span is (token index,
                     // 0, length - 1). Text "ab" then "cde" gives (0,0,1) and (1,0,2). Tags and
                     // null elements are skipped and do not advance the index.
-                    token.Span = new SegmentRange(vartmp, 0, text.Value.Length - 1);
+                    token.Span = new SegmentRange(tokenIndex, 0, text.Value.Length - 1);
                     segmentTokens.Add(token);
-                    vartmp += 1;
+                    tokenIndex += 1;
                 }
             }
 
