@@ -94,7 +94,7 @@ namespace Aloe
 
         public SearchResults SearchSegment(SearchSettings settings, Segment segment)
         {
-            string[] tmpLang = { "zh-CN", "ko-KR" };
+            string[] mtLanguages = { "zh-CN", "ko-KR" };
             // step 1: flatten the segment into a 'flat' plain text format
             // that you can use when performing the search
             _visitor.Reset();
@@ -121,8 +121,8 @@ namespace Aloe
 
                     // The last flag asks the service for machine translation only when
                     // MTNewContent is exactly "True" (case-sensitive) and both the source and
-                    // target cultures are in tmpLang.
-                    if (_options.MTNewContent == "True" && tmpLang.Contains(_languageDirection.SourceCultureName) && tmpLang.Contains(_languageDirection.TargetCultureName))
+                    // target cultures are in mtLanguages.
+                    if (_options.MTNewContent == "True" && mtLanguages.Contains(_languageDirection.SourceCultureName) && mtLanguages.Contains(_languageDirection.TargetCultureName))
                     {
                         listTrans = ac.get_TUlist(_options.ListFileName, _visitor.PlainText, "TU", "False", _options.IncludeFuzzyMatch, "True", _languageDirection.SourceCultureName, _languageDirection.TargetCultureName);
                     }
@@ -133,46 +133,46 @@ namespace Aloe
                     
                     if (listTrans.Count >= 1)
                     {
-                        foreach (List<string> tmpSegment in listTrans)
+                        foreach (List<string> row in listTrans)
                         {
                             // Each row from the service is read by position: [0] source text, [1]
                             // target text, [2] score as a number string, [3] "True" for a machine
                             // translation row and "False" for a memory match.
-                            if (tmpSegment[3] == "False")
+                            if (row[3] == "False")
                             {
-                                if (tmpSegment[0].ToLower() == _visitor.PlainText.ToLower())
+                                if (row[0].ToLower() == _visitor.PlainText.ToLower())
                                 {
                                     Segment targetSegment = new Segment(_languageDirection.TargetCulture);
-                                    targetSegment.Add(tmpSegment[1]);
+                                    targetSegment.Add(row[1]);
 
                                     // For an exact match (ignoring case), tags in the searched
                                     // segment bring a formatting penalty of 1 in place of the
                                     // service score. Without tags, Constants.Perfect100Penalty
                                     // goes through the same int.Parse path, so it must hold an
                                     // integer string.
-                                    results.Add(CreateSearchResult(segment, targetSegment, tmpSegment[0], segment.HasTags, Constants.Perfect100Penalty));
+                                    results.Add(CreateSearchResult(segment, targetSegment, row[0], segment.HasTags, Constants.Perfect100Penalty));
                                 }
                                 else
                                 {
                                     Segment targetSegment = new Segment(_languageDirection.TargetCulture);
-                                    targetSegment.Add(tmpSegment[1]);
+                                    targetSegment.Add(row[1]);
 
                                     // Fuzzy rows never take the formatting penalty, so their score
                                     // always comes from the service value in column [2].
-                                    results.Add(CreateSearchResult(segment, targetSegment, tmpSegment[0], false, tmpSegment[2]));
+                                    results.Add(CreateSearchResult(segment, targetSegment, row[0], false, row[2]));
                                 }
                             }
-                            else if (tmpSegment[3] == "True")
+                            else if (row[3] == "True")
                             {
                                 // A machine translation row is kept only when its source equals
                                 // the searched text (ignoring case) and still has text once tags
                                 // are stripped. Other MT rows are dropped silently.
-                                if (tmpSegment[0].ToLower() == _visitor.PlainText.ToLower() && common.StripTags(tmpSegment[0].ToLower().Trim())!= "")
+                                if (row[0].ToLower() == _visitor.PlainText.ToLower() && common.StripTags(row[0].ToLower().Trim())!= "")
                                 {
                                     Segment targetSegment = new Segment(_languageDirection.TargetCulture);
-                                    targetSegment.Add(tmpSegment[1]);
+                                    targetSegment.Add(row[1]);
 
-                                    results.Add(CreateMTResult(segment, targetSegment, tmpSegment[0]));
+                                    results.Add(CreateMTResult(segment, targetSegment, row[0]));
                                 }
                             }
                         }
@@ -187,17 +187,17 @@ namespace Aloe
 
                     listTrans = ac.get_TUlist(_options.ListFileName, _visitor.PlainText, "TU", "True", "N", "N", "N", "N");                    
 
-                    foreach (List<string> tmpSegment in listTrans)
+                    foreach (List<string> row in listTrans)
                     {
                         // Only rows whose source contains the search text, ignoring case, are
                         // kept.
-                        if (tmpSegment[0].ToLower().IndexOf(_visitor.PlainText.ToLower()) > -1)
+                        if (row[0].ToLower().IndexOf(_visitor.PlainText.ToLower()) > -1)
                         {
                             // create a target segment
                             Segment targetSegment = new Segment(_languageDirection.TargetCulture);
-                            targetSegment.Add(tmpSegment[1]);
+                            targetSegment.Add(row[1]);
 
-                            results.Add(CreateSearchResult(segment, targetSegment, tmpSegment[0], false, tmpSegment[2]));
+                            results.Add(CreateSearchResult(segment, targetSegment, row[0], false, row[2]));
                         }
                     }
                 }
@@ -210,17 +210,17 @@ namespace Aloe
 
                     listTrans = ac.get_TUlist(_options.ListFileName, _visitor.PlainText, "BOTH", "True", "N", "N", "N", "N");
 
-                    foreach (List<string> tmpSegment in listTrans)
+                    foreach (List<string> row in listTrans)
                     {
                         // For a target concordance the filter runs on column [1], the target text,
                         // while the source column is still shown as the result's source.
-                        if (tmpSegment[1].ToLower().IndexOf(_visitor.PlainText.ToLower()) > -1)
+                        if (row[1].ToLower().IndexOf(_visitor.PlainText.ToLower()) > -1)
                         {
                             // create a target segment
                             Segment targetSegment = new Segment(_languageDirection.TargetCulture);
-                            targetSegment.Add(tmpSegment[1]);
+                            targetSegment.Add(row[1]);
 
-                            results.Add(CreateSearchResult(segment, targetSegment, tmpSegment[0], false, tmpSegment[2]));
+                            results.Add(CreateSearchResult(segment, targetSegment, row[0], false, row[2]));
                         }
                     }
                 }
