@@ -245,23 +245,20 @@ namespace Aloe
             translationUnit.ResourceId = new PersistentObjectToken(translationUnit.GetHashCode(), Guid.Empty);
 
             // specify attributes of the translation
-            int matchValue = 100;
-
             translationUnit.Origin = TranslationUnitOrigin.TM;
 
             SearchResult tmpResult = new SearchResult(translationUnit);
             tmpResult.ScoringResult = new ScoringResult();
             // Memory results start at 100 and lose points only through the penalties applied
             // below.
-            tmpResult.ScoringResult.BaseScore = matchValue;
+            tmpResult.ScoringResult.BaseScore = 100;
             // if formatting has been changed, apply a penalty, otherwise apply the content penalty
             if (formattingPenalty)
             {
                 // Every penalized memory result is marked Draft.
                 translationUnit.ConfirmationLevel = ConfirmationLevel.Draft;
 
-                var pen1 = new Penalty(PenaltyType.MissingFormatting, 1);
-                tmpResult.ScoringResult.ApplyPenalty(pen1);
+                tmpResult.ScoringResult.ApplyPenalty(new Penalty(PenaltyType.MissingFormatting, 1));
             }
             else if (int.Parse(contentPenalty) <= 100)
             {
@@ -272,8 +269,7 @@ namespace Aloe
                 int penaltyAmount = 100 - int.Parse(contentPenalty);
                 translationUnit.ConfirmationLevel = ConfirmationLevel.Draft;
 
-                var pen2 = new Penalty(PenaltyType.TextReplacement, penaltyAmount);
-                tmpResult.ScoringResult.ApplyPenalty(pen2);
+                tmpResult.ScoringResult.ApplyPenalty(new Penalty(PenaltyType.TextReplacement, penaltyAmount));
             }
 
             return tmpResult;
@@ -297,10 +293,9 @@ namespace Aloe
 
             translationUnit.Origin = TranslationUnitOrigin.MachineTranslation;
 
-            int matchValue = 0;
             SearchResult tmpResult = new SearchResult(translationUnit);
             tmpResult.ScoringResult = new ScoringResult();
-            tmpResult.ScoringResult.BaseScore = matchValue;
+            tmpResult.ScoringResult.BaseScore = 0;
 
             translationUnit.ConfirmationLevel = ConfirmationLevel.Draft;
 
@@ -576,7 +571,7 @@ namespace Aloe
                     streamWriter.Write(data);
                 }
 
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                WebResponse response = request.GetResponse();
                 Stream responseStream = response.GetResponseStream();
 
                 string returnString = "";
