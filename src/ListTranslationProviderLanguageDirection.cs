@@ -62,10 +62,10 @@ namespace Aloe
             _provider = provider;
             _languageDirection = languages;
 
-            // step 1: get the options
+            // get the options
             _options = _provider.Options;
 
-            // step 2: create any visitors that may be necessary to traverse segments
+            // create any visitors that may be necessary to traverse segments
             _visitor = new ListTranslationProviderElementVisitor(_options);
         }
 
@@ -95,7 +95,7 @@ namespace Aloe
         public SearchResults SearchSegment(SearchSettings settings, Segment segment)
         {
             string[] mtLanguages = { "zh-CN", "ko-KR" };
-            // step 1: flatten the segment into a 'flat' plain text format
+            // flatten the segment into a 'flat' plain text format
             // that you can use when performing the search
             _visitor.Reset();
 
@@ -104,13 +104,13 @@ namespace Aloe
                 el.AcceptSegmentElementVisitor(_visitor);
             }
 
-            // step 2: create a new empty results list
+            // create a new empty results list
             SearchResults results = new SearchResults();
             // The results keep their own copy of the searched segment, apart from the caller's
             // object.
             results.SourceSegment = segment.Duplicate();
 
-            // step 3: look up matching translations in the translation memory
+            // look up matching translations in the translation memory
             if (common.StripTags(_visitor.PlainText.ToLower().Trim()) != "")
             {
                 // for normal search operation
